@@ -514,6 +514,7 @@ namespace MyTaskManager
 			// This is the save path for the task list, since a normal close is cancelled in
 			// OnClosing.
 			dsTasks.WriteXml("MyTaskManager.xml");
+			systemShutdown = true; // Application.Exit closes the window too, which OnClosing must let through
 			Application.Exit();
 		}
 
@@ -734,6 +735,7 @@ namespace MyTaskManager
 		private void dsTasks_RowChanged(object sender, System.Data.DataRowChangeEventArgs e)
 		{
 			System.Console.WriteLine("Row Changed");
+			UpdateTallies();
 		}
 		private void dsTasks_RowDeleting(object sender, System.Data.DataRowChangeEventArgs e)
 		{
@@ -745,6 +747,7 @@ namespace MyTaskManager
 			// Commits the deletion at once, so the row leaves the table and the tally counts only
 			// live rows.
 			dsTasks.AcceptChanges();
+			UpdateTallies();
 		}
 
 		private void AppOptions()
@@ -874,7 +877,7 @@ namespace MyTaskManager
 					SampleControl.RowFontColor=RowFontColor;
 				}
 
-				SampleControl.CellScrollBehaviour=ReportViewer.CellScrollBars.Text;
+				SampleControl.CellScrollBehaviour=ReportViewer.CellScrollBars.Vertical;
 				SampleControl.AppTitle="My Task Manager: Exporting/Printing";
 				SampleControl.StretchLayout=false;
 
