@@ -317,9 +317,10 @@ namespace MyTaskManager
 		{
 			sbTallies.ShowPanels=true;
 
-			SetGridColors();
-
 			LoadDatabase();
+
+			// After the grid is bound: Mono's DataGrid resets its colours when it navigates
+			SetGridColors();
 
 		}
 
