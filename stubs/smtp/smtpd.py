@@ -37,7 +37,8 @@ class ClientSMTP(SMTP):
 
 def main(port, folder, login=None, password=None):
 	def authenticator(server, session, envelope, mechanism, auth_data):
-		return AuthResult(success=auth_data.login == login.encode() and auth_data.password == password.encode())
+		ok = auth_data.login == login.encode() and auth_data.password == password.encode()
+		return AuthResult(success=ok, handled=False)
 
 	handler = Mailbox(folder)
 	options = {"auth_require_tls": False}
