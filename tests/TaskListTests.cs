@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using MyTaskManager;
 using Xunit;
@@ -71,8 +72,10 @@ namespace Tests
 		{
 			Ui.Run(dir =>
 			{
-				WriteTasks(new string[] {"2026/12/01 09:00:00 AM", "2026/03/07 08:30:55 PM", "Call Bob", "High"});
+				WriteTasks(new string[] {"2026/12/01 09:00:00 AM", "2026/12/24 05:30:00 PM", "Buy presents", "Low"},
+					new string[] {"2026/12/01 09:00:00 AM", "2026/03/07 08:30:55 PM", "Call Bob", "High"});
 				TaskScreen screen = Ui.Start();
+				Ui.Get<DataGrid>(screen, "dgTasks").CurrentRowIndex = 1;
 				EditTask shown = null;
 				DateTime shownDate = DateTime.MinValue;
 				Ui.Answer("EditTask", form =>
@@ -91,10 +94,11 @@ namespace Tests
 				Ui.Click(screen, 1);
 				Assert.NotNull(shown);
 				Assert.Equal(new DateTime(2026, 3, 7), shownDate);
-				DataRow task = screen.dsTasks.Tables["Task"].Rows[0];
+				DataRow task = screen.dsTasks.Tables["Task"].Rows[1];
 				Assert.Equal("2026/04/02 10:00:00 AM", task["Due"]);
 				Assert.Equal("Call Bob back", task["Description"]);
 				Assert.Equal("Normal", task["Priority"]);
+				Assert.Equal("Buy presents", screen.dsTasks.Tables["Task"].Rows[0]["Description"]);
 				Assert.Empty(Ui.Messages);
 			});
 		}
@@ -104,12 +108,15 @@ namespace Tests
 		{
 			Ui.Run(dir =>
 			{
-				WriteTasks(new string[] {"2026/12/01 09:00:00 AM", "2026/12/24 05:30:00 PM", "Buy presents", "High"});
+				WriteTasks(new string[] {"2026/12/01 09:00:00 AM", "2026/12/24 05:30:00 PM", "Buy presents", "High"},
+					new string[] {"2026/12/02 10:00:00 AM", "2026/12/31 11:00:00 PM", "Party", "Low"});
 				TaskScreen screen = Ui.Start();
+				Ui.Get<DataGrid>(screen, "dgTasks").CurrentRowIndex = 1;
 				Ui.Click(screen, 2);
-				Assert.Equal(0, screen.dsTasks.Tables["Task"].Rows.Count);
-				Assert.Equal("0 Tasks", Tally(screen));
+				Assert.Equal("Buy presents", screen.dsTasks.Tables["Task"].Rows.Cast<DataRow>().Single()["Description"]);
+				Assert.Equal("1 Tasks", Tally(screen));
 				Assert.Empty(Ui.Messages);
+				Ui.Click(screen, 2);
 				Ui.Click(screen, 2);
 				Assert.Equal(new string[] {"There are no rows to delete."}, Ui.Messages);
 			});

@@ -317,10 +317,9 @@ namespace MyTaskManager
 		{
 			sbTallies.ShowPanels=true;
 
-			LoadDatabase();
-
-			// After the grid is bound: Mono's DataGrid resets its colours when it navigates
 			SetGridColors();
+
+			LoadDatabase();
 
 		}
 
@@ -381,8 +380,9 @@ namespace MyTaskManager
 			dsTasks.Tables["Task"].RowDeleting += 
 				new DataRowChangeEventHandler(this.dsTasks_RowDeleting);
 
-			// Opens the grid on the Task table rather than the data set's table list.
-			dgTasks.NavigateTo(0, "Task");
+			// Opens the grid on the Task table rather than the data set's table list, bound
+			// through the same BindingContext[dsTasks,"Task"] that Edit and Delete read.
+			dgTasks.DataMember="Task";
 		}
 
 		private void notifyIcon_DoubleClick(object sender, System.EventArgs e)
