@@ -169,14 +169,14 @@ namespace Tests
 				Ui.Click(screen, 4);
 				Assert.StartsWith("Please go to the email tab of the options screen", Ui.Messages.Single());
 				WriteEmailSettings(25, "");
-				bool sendEnabled = true;
+				Form shown = null;
 				Ui.Answer("EmailTasks", form =>
 				{
-					sendEnabled = Ui.Get<Button>(form, "btnSend").Enabled;
+					shown = form;
 					form.Close();
 				});
 				Ui.Click(screen, 4);
-				Assert.False(sendEnabled);
+				Assert.False(Ui.Get<Button>(shown, "btnSend").Enabled);
 				Assert.Equal("The recipient email address nor the display name may be blank.", Ui.Messages.Last());
 			});
 		}

@@ -21,6 +21,7 @@ namespace Tests
 
 		/// <summary>Messages shown by MessageBox since the test began.</summary>
 		public static List<string> Messages = new List<string>();
+		static HashSet<Form> answered = new HashSet<Form>();
 
 		public static string Run(Action<string> body)
 		{
@@ -30,6 +31,7 @@ namespace Tests
 				File.Copy(xsd, Path.Combine(dir, Path.GetFileName(xsd)));
 			Environment.CurrentDirectory = dir;
 			Messages = new List<string>();
+			answered = new HashSet<Form>();
 			Exception failure = null;
 			Thread ui = new Thread(() =>
 			{
@@ -53,7 +55,8 @@ namespace Tests
 
 		/// <summary>
 		/// Once a form whose type is named typeName is showing, hands it to answer, which must
-		/// close it. With no answer, closes every message box and keeps its text in Messages.
+		/// close it, once no message box shows. With no answer, closes every message box and keeps
+		/// its text in Messages.
 		/// </summary>
 		public static void Answer(string typeName, Action<Form> answer)
 		{
@@ -61,16 +64,17 @@ namespace Tests
 			timer.Interval = 100;
 			timer.Tick += (s, e) =>
 			{
-				foreach(Form form in Application.OpenForms.Cast<Form>().ToArray())
+				Form[] forms = Application.OpenForms.Cast<Form>().Where(form => form.Visible).ToArray();
+				bool messageShown = forms.Any(form => form.GetType().Name == "MessageBoxForm");
+				foreach(Form form in forms)
 				{
-					if(!form.Visible)
-						continue;
 					if(answer == null && form.GetType().Name == "MessageBoxForm")
 					{
-						Messages.Add(Get<string>(form, "msgbox_text"));
+						if(answered.Add(form))
+							Messages.Add(Get<string>(form, "msgbox_text"));
 						form.Close();
 					}
-					else if(form.GetType().Name == typeName && timer.Enabled)
+					else if(form.GetType().Name == typeName && timer.Enabled && !messageShown)
 					{
 						timer.Stop();
 						answer(form);
