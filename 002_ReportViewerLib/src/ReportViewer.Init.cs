@@ -1,5 +1,3 @@
-using System;
-
 namespace ReportViewerLib
 {
 	public partial class ReportViewer
