@@ -71,22 +71,28 @@ namespace Tests
 			return email.SendMail("bob@example.org", toName, "ann@example.org", "Ann", "My Task Manager List", body, login, password, "127.0.0.1", port);
 		}
 
+		/// <summary>
+		/// The overload without login sends no AUTH, also to a server that offers it; the envelope
+		/// sender is the sender's address.
+		/// </summary>
 		[Theory]
-		[InlineData("", "")]
-		[InlineData("ann", "secret")]
-		public void SendsTheMessageWithOrWithoutLogin(string login, string password)
+		[InlineData("", "", false)]
+		[InlineData("ann", "secret", false)]
+		[InlineData("ann", "secret", true)]
+		public void SendsTheMessageWithOrWithoutLogin(string login, string password, bool logIn)
 		{
 			using(SmtpServer server = new SmtpServer(login, password))
 			{
 				EmailClass email = new EmailClass();
-				bool sent = login == ""
-					? email.SendMail("bob@example.org", "Bob", "ann@example.org", "Ann", "My Task Manager List", "Line one\r\nLine two", "127.0.0.1", server.Port)
-					: Send(email, server.Port, "Line one\r\nLine two", "Bob", login, password);
+				bool sent = !logIn
+					? email.SendMail("bob@example.org", "Bob Jones", "ann@example.org", "Ann", "My Task Manager List", "Line one\r\nLine two", "127.0.0.1", server.Port)
+					: Send(email, server.Port, "Line one\r\nLine two", "Bob Jones", login, password);
 				Assert.True(sent, email.GetErr.ToString());
 				string message = server.Messages.Single();
 				Assert.Contains("Subject: My Task Manager List", message);
-				Assert.Contains("To: Bob (bob@example.org)", message);
-				Assert.Contains("From: Ann (ann@example.org)", message);
+				Assert.Contains("To: \"Bob Jones\" <bob@example.org>", message);
+				Assert.Contains("From: \"Ann\" <ann@example.org>", message);
+				Assert.Contains("X-MailFrom: ann@example.org\n", message);
 				Assert.Contains("Line one\nLine two", message);
 			}
 		}

@@ -102,30 +102,10 @@ namespace Utility
                 {
                     throw new System.Exception("Error Talking to SMTP Server", theSMTPNetwork.GetErr);
                 }
-                theSMTPNetwork.SendData("auth login\r\n");
-                timeout = DateTime.Now;
-                timeout = timeout.AddSeconds(10);
-                while ((timeout > DateTime.Now) & (!theSMTPNetwork.DataWaiting))
+                // The overload without authentication passes an empty logon ID, and then no AUTH is sent.
+                if (LogonID != "")
                 {
-                    Thread.Sleep(20);
-                }
-                FinalResult = null;
-
-                while ((Result = theSMTPNetwork.ReadData()) != null)
-                {
-                    FinalResult = FinalResult + Result;
-                }
-                if (FinalResult.IndexOf("334 VXNlcm5hbWU6") == -1)
-                {
-                    if (!FinalResult.StartsWith("502 Command is locally disabled"))
-                    {
-                        throw new System.Exception("Error Talking to SMTP Server", theSMTPNetwork.GetErr);
-                    }
-                }
-                else
-                {
-                    string EncodedLogon = Convert.ToBase64String(encode.GetBytes(LogonID));
-                    theSMTPNetwork.SendData(EncodedLogon + "\r\n");
+                    theSMTPNetwork.SendData("auth login\r\n");
                     timeout = DateTime.Now;
                     timeout = timeout.AddSeconds(10);
                     while ((timeout > DateTime.Now) & (!theSMTPNetwork.DataWaiting))
@@ -138,30 +118,54 @@ namespace Utility
                     {
                         FinalResult = FinalResult + Result;
                     }
-                    if (FinalResult.IndexOf("334 UGFzc3dvcmQ6") == -1)
+                    if (FinalResult.IndexOf("334 VXNlcm5hbWU6") == -1)
                     {
-                        throw new System.Exception("Error Talking to SMTP Server", theSMTPNetwork.GetErr);
+                        if (!FinalResult.StartsWith("502 Command is locally disabled"))
+                        {
+                            throw new System.Exception("Error Talking to SMTP Server", theSMTPNetwork.GetErr);
+                        }
                     }
-                    string EncodedPassword = Convert.ToBase64String(encode.GetBytes(Password));
-                    theSMTPNetwork.SendData(EncodedPassword + "\r\n");
-                    timeout = DateTime.Now;
-                    timeout = timeout.AddSeconds(10);
-                    while ((timeout > DateTime.Now) & (!theSMTPNetwork.DataWaiting))
+                    else
                     {
-                        Thread.Sleep(20);
-                    }
-                    FinalResult = null;
+                        string EncodedLogon = Convert.ToBase64String(encode.GetBytes(LogonID));
+                        theSMTPNetwork.SendData(EncodedLogon + "\r\n");
+                        timeout = DateTime.Now;
+                        timeout = timeout.AddSeconds(10);
+                        while ((timeout > DateTime.Now) & (!theSMTPNetwork.DataWaiting))
+                        {
+                            Thread.Sleep(20);
+                        }
+                        FinalResult = null;
 
-                    while ((Result = theSMTPNetwork.ReadData()) != null)
-                    {
-                        FinalResult = FinalResult + Result;
-                    }
-                    if (FinalResult.IndexOf("235") == -1)
-                    {
-                        throw new System.Exception("Error Authenticating to SMTP Server");
+                        while ((Result = theSMTPNetwork.ReadData()) != null)
+                        {
+                            FinalResult = FinalResult + Result;
+                        }
+                        if (FinalResult.IndexOf("334 UGFzc3dvcmQ6") == -1)
+                        {
+                            throw new System.Exception("Error Talking to SMTP Server", theSMTPNetwork.GetErr);
+                        }
+                        string EncodedPassword = Convert.ToBase64String(encode.GetBytes(Password));
+                        theSMTPNetwork.SendData(EncodedPassword + "\r\n");
+                        timeout = DateTime.Now;
+                        timeout = timeout.AddSeconds(10);
+                        while ((timeout > DateTime.Now) & (!theSMTPNetwork.DataWaiting))
+                        {
+                            Thread.Sleep(20);
+                        }
+                        FinalResult = null;
+
+                        while ((Result = theSMTPNetwork.ReadData()) != null)
+                        {
+                            FinalResult = FinalResult + Result;
+                        }
+                        if (FinalResult.IndexOf("235") == -1)
+                        {
+                            throw new System.Exception("Error Authenticating to SMTP Server");
+                        }
                     }
                 }
-                theSMTPNetwork.SendData("MAIL FROM: " + LogonID + "\r\n");
+                theSMTPNetwork.SendData("MAIL FROM: " + FromEmailAddress + "\r\n");
                 timeout = DateTime.Now;
                 timeout = timeout.AddSeconds(10);
                 while ((timeout > DateTime.Now) & (!theSMTPNetwork.DataWaiting))
@@ -176,7 +180,7 @@ namespace Utility
                 }
                 if (FinalResult.IndexOf("250") == -1)
                 {
-                    throw new System.Exception("Error with orgin address: " + LogonID);
+                    throw new System.Exception("Error with orgin address: " + FromEmailAddress);
                 }
                 theSMTPNetwork.SendData("RCPT TO: " + ToEmailAddress + "\r\n");
                 timeout = DateTime.Now;
@@ -214,8 +218,8 @@ namespace Utility
                 }
                 theSMTPNetwork.SendData("Subject: " + Subject + "\r\n");
 
-                theSMTPNetwork.SendData(String.Format("To: {0} ({1})\r\n", ToDisplayName, ToEmailAddress));
-                theSMTPNetwork.SendData(String.Format("From: {0} ({1})\r\n", FromDisplayName, FromEmailAddress));
+                theSMTPNetwork.SendData(String.Format("To: \"{0}\" <{1}>\r\n", ToDisplayName, ToEmailAddress));
+                theSMTPNetwork.SendData(String.Format("From: \"{0}\" <{1}>\r\n", FromDisplayName, FromEmailAddress));
                 theSMTPNetwork.SendData("\r\n");
                 theSMTPNetwork.SendData(StuffDots(Message) + "\r\n");
                 theSMTPNetwork.SendData(".\r\n");
@@ -240,6 +244,7 @@ namespace Utility
             }
             catch (System.Exception e)
             {
+                theSMTPNetwork.DisConnect();
                 Err = new System.Exception("Error Sending Email", e);
                 return false;
             }
@@ -349,8 +354,8 @@ namespace Utility
                     return null;
                 }
                 sdata = new byte[TheClient.ReceiveBufferSize];
-                TheStream.Read(sdata, 0, sdata.Length);
-                odata = encode.GetString(sdata);
+                int count = TheStream.Read(sdata, 0, sdata.Length);
+                odata = encode.GetString(sdata, 0, count);
                 return odata;
             }
             catch (System.Exception e)
