@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using MyTaskManager;
 using Xunit;
@@ -39,6 +41,11 @@ namespace Tests
 				Assert.Equal("2 Tasks", Tally(screen));
 				Assert.Equal("Party", screen.dsTasks.Tables["Task"].Rows[1]["Description"]);
 				Assert.Empty(Ui.Messages);
+				string unreadable = File.ReadAllText("MyTaskManager.xml").Replace("Party", "Party & friends");
+				File.WriteAllText("MyTaskManager.xml", unreadable);
+				Ui.Start();
+				Assert.Equal(new string[] {"Can not read from task data file. It is kept as MyTaskManager.xml.bak."}, Ui.Messages);
+				Assert.Equal(unreadable, File.ReadAllText("MyTaskManager.xml.bak"));
 			});
 		}
 
@@ -72,6 +79,7 @@ namespace Tests
 		{
 			Ui.Run(dir =>
 			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB"); // day before month
 				WriteTasks(new string[] {"2026/12/01 09:00:00 AM", "2026/12/24 05:30:00 PM", "Buy presents", "Low"},
 					new string[] {"2026/12/01 09:00:00 AM", "2026/03/07 08:30:55 PM", "Call Bob", "High"});
 				TaskScreen screen = Ui.Start();
@@ -148,7 +156,14 @@ namespace Tests
 				Ui.Call(screen, "mnuExit_Click", null, EventArgs.Empty);
 				Assert.True(screen.IsDisposed);
 				Assert.True(File.Exists("MyTaskManager.xml"));
-				Assert.Equal("Buy presents", Ui.Start().dsTasks.Tables["Task"].Rows[0]["Description"]);
+				TaskScreen next = Ui.Start();
+				Assert.Equal("Buy presents", next.dsTasks.Tables["Task"].Rows[0]["Description"]);
+				// Windows ends the session: WM_QUERYENDSESSION, then the window closes.
+				next.dsTasks.Tables["Task"].Rows.Add(new object[] {"2026/12/02 10:00:00 AM", "2026/12/31 11:00:00 PM", "Party", "Low"});
+				Ui.Call(next, "WndProc", Message.Create(next.Handle, 0x0011, IntPtr.Zero, IntPtr.Zero));
+				next.Close();
+				Assert.True(next.IsDisposed);
+				Assert.Equal(2, Ui.Start().dsTasks.Tables["Task"].Rows.Count);
 			});
 		}
 

@@ -58,6 +58,7 @@ namespace MyTaskManager
 		private System.Windows.Forms.ImageList ilButtonPics;
 		private System.Windows.Forms.ToolBarButton tbbEdit;
 		private System.Data.DataSet dsGeneralOptions;
+		private static Mutex singleInstance; // held for the whole run, so it is never collected and released
 
 		[DllImport("user32.dll", CharSet=CharSet.Auto)]
 		static extern IntPtr FindWindowEx(IntPtr hwndParent, IntPtr hwndChildAfter,
@@ -294,12 +295,13 @@ namespace MyTaskManager
 			string mutexName = @"Local\" + Assembly.GetExecutingAssembly().GetName().Name;
 			try 
 			{
-				Mutex m = new Mutex(false, mutexName, out createdNew);
+				singleInstance = new Mutex(false, mutexName, out createdNew);
 			} 
 			catch(Exception ex) 
 			{
 				MessageBox.Show(ex.Message + "\n\n" + ex.StackTrace + "\n\nApplication Exiting...", "Exception thrown");
 				Application.Exit();
+				return;
 			}
 
 			if(createdNew) // only run one instance
@@ -363,7 +365,13 @@ namespace MyTaskManager
 			}
 			catch
 			{
-				// no data file yet: start with an empty task list
+				// no data file yet: start with an empty task list. A file that is there but can not be
+				// read is kept aside, so that the next write of the list does not destroy it.
+				if(File.Exists("MyTaskManager.xml"))
+				{
+					File.Copy("MyTaskManager.xml", "MyTaskManager.xml.bak", true);
+					MessageBox.Show("Can not read from task data file. It is kept as MyTaskManager.xml.bak.","My Task Manager");
+				}
 			}
 			finally
 			{
@@ -413,6 +421,7 @@ namespace MyTaskManager
             if (systemShutdown == true) // We are doing system shutdown; do not cancel it.
             {
 				e.Cancel = false;
+				dsTasks.WriteXml("MyTaskManager.xml"); // the session ends without the tray's Exit
             }
             else // not shutting down so lets minimize to system tray as usual
             {
@@ -659,7 +668,7 @@ namespace MyTaskManager
 				string date=dgTasks[curRow,1].ToString();// 2002/10/26 8:30:55 PM  <created>   then  <due>	
 
 				/* Set the date in the MonthCalandar control for the grid */
-				DateTime Md=System.Convert.ToDateTime(date.Substring(5,2)+"/"+date.Substring(8,2)+"/"+date.Substring(0,4));
+				DateTime Md=System.Convert.ToDateTime(date.Substring(5,2)+"/"+date.Substring(8,2)+"/"+date.Substring(0,4), System.Globalization.CultureInfo.InvariantCulture);
 				editTaskClass.mcDate.SelectionStart=Md;
 
 				/* Take the time select from the grid and set it into the textbox */			
@@ -828,6 +837,7 @@ namespace MyTaskManager
 
 		private void ExportTasks()
 		{
+			System.IO.FileStream UserXMLFile=null;
 			try
 			{
 				Cursor.Current=Cursors.WaitCursor;
@@ -835,7 +845,7 @@ namespace MyTaskManager
 				// definitions.
 				dsTasks.WriteXml("MTMTasksTemp.xml", XmlWriteMode.WriteSchema);
 
-				System.IO.FileStream UserXMLFile=new System.IO.FileStream("MTMTasksTemp.xml", System.IO.FileMode.Open);
+				UserXMLFile=new System.IO.FileStream("MTMTasksTemp.xml", System.IO.FileMode.Open);
 
 				ReportViewer SampleControl=new ReportViewer();
 				/* Defualt values for the grid */
@@ -890,6 +900,8 @@ namespace MyTaskManager
 			}
 			catch
 			{
+				if(UserXMLFile != null)
+					UserXMLFile.Close();
 				MessageBox.Show("Could not generate temporary data files.","My Task Manager");
 			}
 		}
