@@ -293,6 +293,14 @@ namespace MyTaskManager
 				return;
 			}
 
+			// Without the task data there is no list to send; the message was already shown.
+			string sMessage = SetupTaskListEmail();
+			if (sMessage.Length == 0)
+			{
+				this.Close();
+				return;
+			}
+
 			// We are going to send the email, set the cursor to an hour glass
 			Cursor.Current = Cursors.WaitCursor;
 
@@ -310,7 +318,7 @@ namespace MyTaskManager
 			{
 				// Use email with authentication
 				if (!email.SendMail(txtRecipientEmailAddr.Text, txtRecipientDisplayName.Text, sEmail_SenderAddress, 
-									sEmail_SenderDisplayName, "My Task Manager List", SetupTaskListEmail(), 
+									sEmail_SenderDisplayName, "My Task Manager List", sMessage, 
 									sEmail_SMTPLogonID, sEmail_SMTPPassword, sEmail_SMTPServerAddress, nEmail_SMTPMailPort))
 				{
 					MessageBox.Show("The email transmittion of the task list failed.", "My Task Manager");
@@ -324,7 +332,7 @@ namespace MyTaskManager
 			{
 				// Use email without authentication
 				if (!email.SendMail(txtRecipientEmailAddr.Text, txtRecipientDisplayName.Text, sEmail_SenderAddress, 
-									sEmail_SenderDisplayName, "My Task Manager List", SetupTaskListEmail(), 
+									sEmail_SenderDisplayName, "My Task Manager List", sMessage, 
 									sEmail_SMTPServerAddress, nEmail_SMTPMailPort))
 				{
 					MessageBox.Show("The email transmittion of the task list failed.", "My Task Manager");
@@ -353,8 +361,7 @@ namespace MyTaskManager
 			string sFullName = "Unknown";
 			if (!LoadDatabase())
 			{
-				// With no task data the body is an empty string, and the caller still sends that
-				// message.
+				// With no task data the body is an empty string, and the caller then sends nothing.
 				return "";
 			}
 

@@ -895,6 +895,13 @@ namespace MyTaskManager
 
 			TurnOffEmailButtons();
 
+			// Without its schema and its data file the table does not exist, so nothing can be saved.
+			if(dsEmailOptions.Tables["Email"] == null)
+			{
+				MessageBox.Show("Email Options schema file is missing or corrupted.", "My Task Manager");
+				return;
+			}
+
 			// delete old data so we can rewrite it.
 			try
 			{
@@ -1241,6 +1248,13 @@ namespace MyTaskManager
 
 			TurnOffRegistrationButtons();
 
+			// Without its schema and its data file the table does not exist, so nothing can be saved.
+			if(dsRegistrationInformation.Tables["Registration"] == null)
+			{
+				MessageBox.Show("Registration schema file is missing or corrupted.", "My Task Manager");
+				return;
+			}
+
 			// delete old data so we can rewrite it.
 			try
 			{
@@ -1332,6 +1346,13 @@ namespace MyTaskManager
 		private void btnSave0_Click(object sender, System.EventArgs e)
 		{
 			TurnOffGeneralOptionsButtons();
+
+			// Without its schema and its data file the table does not exist, so nothing can be saved.
+			if(dsGeneralOptions.Tables["General"] == null)
+			{
+				MessageBox.Show("General Options schema file is missing or corrupted.", "My Task Manager");
+				return;
+			}
 
 			// delete old data so we can rewrite it.
 			try
