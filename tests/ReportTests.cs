@@ -23,6 +23,7 @@ namespace Tests
 			Ui.Answer("ReportScreen", form =>
 			{
 				string file = Ui.Get<string>(form, "m_TempHtmlFileName");
+				File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close(); // the window holds no handle on it
 				html.LoadXml(File.ReadAllText(file));
 				File.Delete(file);
 				if(title != null)

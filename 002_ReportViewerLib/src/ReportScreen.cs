@@ -166,14 +166,16 @@ namespace ReportViewerLib
             // other's file.
             m_TempHtmlFileName = internetCacheFolder + "\\" + System.Guid.NewGuid().ToString() + C_HTML_FILE_EXT;
 			
-			FileStream outputFile = new FileStream (m_TempHtmlFileName, FileMode.Create);
-
-			// MemoryStream.Read returns every requested byte in one call, so a single read fills
-			// the whole buffer.
-			Byte [] memoryInBytes = new byte [m_HtmlStream.Length];
-			m_HtmlStream.Read(memoryInBytes, 0, (int) m_HtmlStream.Length);
-			outputFile.Write(memoryInBytes, 0, (int) m_HtmlStream.Length);
-			outputFile.Flush();
+			// The file is closed before the browser reads it, also when the write fails.
+			using(FileStream outputFile = new FileStream (m_TempHtmlFileName, FileMode.Create))
+			{
+				// MemoryStream.Read returns every requested byte in one call, so a single read fills
+				// the whole buffer.
+				Byte [] memoryInBytes = new byte [m_HtmlStream.Length];
+				m_HtmlStream.Read(memoryInBytes, 0, (int) m_HtmlStream.Length);
+				outputFile.Write(memoryInBytes, 0, (int) m_HtmlStream.Length);
+				outputFile.Flush();
+			}
 
 			Object binaryFlag = "";
 			Object undefined = 0;

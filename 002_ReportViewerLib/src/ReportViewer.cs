@@ -398,7 +398,9 @@ namespace ReportViewerLib
 					col.Attributes.Append(newAttribute);
 				} 
 				//now compute amended width for columns
-				float ratio = (((float) pageWidth) / tablePageWidth); 
+				// A table whose widths add up to 0 (MaxColumnChars 0, or maxLength 0 on every column)
+				// keeps its zero widths, as dividing by that total gives no number.
+				float ratio = tablePageWidth != 0 ? (((float) pageWidth) / tablePageWidth) : 1; 
 				//update the xml
 				for(int i = 0; i < colWidthArray.Count; i++) 
 				{ 
