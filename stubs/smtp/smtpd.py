@@ -3,9 +3,9 @@
 
 aiosmtpd does the work; this bends only what that client needs: a bare EHLO is accepted, AUTH
 LOGIN in any letter case gets the challenges "Username:" and "Password:", AUTH is answered
-"502 Command is locally disabled" when the server was started without a login, and an empty
-MAIL FROM is taken as the null sender. Each message is delivered into FOLDER as a maildir
-(one file a message, under FOLDER/new). It listens on 127.0.0.1 only.
+"502 Command is locally disabled" when the server was started without a login. Each message is
+delivered into FOLDER as a maildir (one file a message, under FOLDER/new). It listens on 127.0.0.1
+only.
 
 Usage: /usr/bin/python3 smtpd.py PORT FOLDER [LOGIN PASSWORD]
 """
@@ -28,11 +28,6 @@ class ClientSMTP(SMTP):
 			return await self.push("502 Command is locally disabled")
 		mechanism, space, rest = (arg or "").partition(" ")
 		await super().smtp_AUTH(mechanism.upper() + space + rest)
-
-	async def smtp_MAIL(self, arg):
-		if arg is not None and self._strip_command_keyword("FROM:", arg) == "":
-			arg = "FROM:<>"
-		await super().smtp_MAIL(arg)
 
 
 def main(port, folder, login=None, password=None):
