@@ -421,7 +421,6 @@ namespace MyTaskManager
             if (systemShutdown == true) // We are doing system shutdown; do not cancel it.
             {
 				e.Cancel = false;
-				dsTasks.WriteXml("MyTaskManager.xml"); // the session ends without the tray's Exit
             }
             else // not shutting down so lets minimize to system tray as usual
             {
@@ -448,6 +447,7 @@ namespace MyTaskManager
                     // Windows sends this before closing the session. Setting the flag makes
                     // OnClosing let the close go through instead of hiding to the tray.
                     this.systemShutdown = true; // Set this to true so we know its shutting down, not just minimize to system tray
+                    dsTasks.WriteXml("MyTaskManager.xml"); // the session ends without the tray's Exit, which saves otherwise
                     break;
                 default:
                     break;
