@@ -60,9 +60,8 @@ namespace ReportViewerLib
 				// -8, moving the rectangle 8 units left.
 				realMarginBounds.Offset((-PhysicalOffsetX * 100) / horizontalDpiScale, (-PhysicalOffsetY * 100) / verticalDpiScale);
 			}
-			catch(Exception generalException)
+			catch(Exception)
 			{
-                string msg = generalException.Message;
 				Trace.WriteLineIf(ReportViewer.TraceSwitch.TraceWarning, "Cannot retrieve default printer settings");
 				//set page size but margins to maximum available for printer
 				realMarginBounds = new Rectangle(100, 100, 650, 900);

@@ -215,11 +215,9 @@ namespace ReportViewerLib
 					break;
 				case 2: // print
 					Object binaryFlag1 = "";
-                    OLECMDID printCommand = OLECMDID.OLECMDID_PRINT;
 					// PROMPTUSER shows the print dialog instead of printing straight to the
 					// default printer.
-					OLECMDEXECOPT printOptions = OLECMDEXECOPT.OLECMDEXECOPT_PROMPTUSER;
-                    axResultBrowser.ExecWB(printCommand, printOptions, ref binaryFlag1, ref binaryFlag1);
+                    axResultBrowser.ExecWB(OLECMDID.OLECMDID_PRINT, OLECMDEXECOPT.OLECMDEXECOPT_PROMPTUSER, ref binaryFlag1, ref binaryFlag1);
 					break;
 				default:
 					this.Close();

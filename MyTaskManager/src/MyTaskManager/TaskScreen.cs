@@ -471,7 +471,7 @@ namespace MyTaskManager
 			// Animates only when the notification area was found and its bounds were read.
 			if(taskBarHandle != IntPtr.Zero && GetWindowRect(taskBarHandle, ref rectTo)) 
 			{
-				DrawAnimatedRects(Handle,IDANI_CAPTION|IDANI_CAPTION,ref rectFrom, ref rectTo);	
+				DrawAnimatedRects(Handle,IDANI_CAPTION,ref rectFrom, ref rectTo);	
 			}
 		}
 
@@ -600,11 +600,10 @@ namespace MyTaskManager
 		/// This function is a basic function that returns the datetime that it
 		/// is passed in the proper formatting for the custom task dataset
 		/// </summary>
-		/// <param name="dtDate"></param>
+		/// <param name="date"></param>
 		/// <returns></returns>
-		private string GetTimeFormatted(DateTime dtDate)
+		private string GetTimeFormatted(DateTime date)
 		{
-			DateTime date=dtDate;
 			int nHour=date.Hour;
 			string am_pm="AM";
 			string sMonth,sDay,sHour,sMinutes,sSeconds;
@@ -689,9 +688,7 @@ namespace MyTaskManager
 				if("Low"==dgTasks[curRow,3].ToString())
 					editTaskClass.cbPriority.SelectedIndex=2;
 
-				DialogResult showForm=editTaskClass.ShowDialog();
-
-				if(DialogResult.OK==showForm)
+				if(DialogResult.OK==editTaskClass.ShowDialog())
 				{
 					/* Take the date from the calandar and format it for the save to the grid */
 					string mydate=GetTimeFormatted(editTaskClass.mcDate.SelectionStart.Date);

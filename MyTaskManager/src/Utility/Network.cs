@@ -375,7 +375,7 @@ namespace Utility
             try
             {
                 System.Text.ASCIIEncoding encode = new System.Text.ASCIIEncoding();
-                byte[] sdata = new byte[Data.Length];
+                byte[] sdata;
                 if (!(TheStream.CanWrite))
                 {
                     throw new System.Exception("Con not write to stream, is the connection open?");
