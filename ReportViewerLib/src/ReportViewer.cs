@@ -299,9 +299,9 @@ namespace ReportViewerLib
             // the stream is null and loading the XPathDocument throws.
             Stream xslStream = thisClassAsm.GetManifestResourceStream(C_TRANSLATOR_RESOURCE_NAME);
 			//load xsl
-			XPathDocument translatorXplDoc = new XPathDocument(xslStream);
+			XPathDocument translatorXslDoc = new XPathDocument(xslStream);
 			XslTransform translator = new XslTransform();
-			translator.Load(translatorXplDoc, null, null);
+			translator.Load(translatorXslDoc, null, null);
 			// With a null resolver, document() references inside the stylesheet are not resolved;
 			// the HTML is written straight into the memory stream.
 			translator.Transform(XmlData, null, outData, null);

@@ -667,8 +667,8 @@ namespace MyTaskManager
 				string date=dgTasks[curRow,1].ToString();// 2002/10/26 8:30:55 PM  <created>   then  <due>	
 
 				/* Set the date in the MonthCalandar control for the grid */
-				DateTime Md=System.Convert.ToDateTime(date.Substring(5,2)+"/"+date.Substring(8,2)+"/"+date.Substring(0,4), System.Globalization.CultureInfo.InvariantCulture);
-				editTaskClass.mcDate.SelectionStart=Md;
+				DateTime dueDate=System.Convert.ToDateTime(date.Substring(5,2)+"/"+date.Substring(8,2)+"/"+date.Substring(0,4), System.Globalization.CultureInfo.InvariantCulture);
+				editTaskClass.mcDate.SelectionStart=dueDate;
 
 				/* Take the time select from the grid and set it into the textbox */			
 				date=dgTasks[curRow,1].ToString();
@@ -844,12 +844,12 @@ namespace MyTaskManager
 
 				UserXMLFile=new System.IO.FileStream("MTMTasksTemp.xml", System.IO.FileMode.Open);
 
-				ReportViewer SampleControl=new ReportViewer();
+				ReportViewer reportViewer=new ReportViewer();
 				/* Defualt values for the grid */
-				SampleControl.HeaderColor=Color.LightGray;
-				SampleControl.HeaderFontColor=Color.Black;
-				SampleControl.RowColor=Color.White;
-				SampleControl.RowFontColor=Color.Black;
+				reportViewer.HeaderColor=Color.LightGray;
+				reportViewer.HeaderFontColor=Color.Black;
+				reportViewer.RowColor=Color.White;
+				reportViewer.RowFontColor=Color.Black;
 				
 				/* These vars are initialized to a Hex value that is impossible
 				 * so when we read in the values from the xml file, and they == 
@@ -868,28 +868,28 @@ namespace MyTaskManager
 				// default above stays.
 				if(HeaderBGColor != System.Drawing.ColorTranslator.FromHtml("#00ffcc"))
 				{
-					SampleControl.HeaderColor=HeaderBGColor;
+					reportViewer.HeaderColor=HeaderBGColor;
 				}
 				
 				if(HeaderFontColor != System.Drawing.ColorTranslator.FromHtml("#00ffcc"))
 				{
-					SampleControl.HeaderFontColor=HeaderFontColor;
+					reportViewer.HeaderFontColor=HeaderFontColor;
 				}
 				
 				if(RowBGColor != System.Drawing.ColorTranslator.FromHtml("#00ffcc"))
 				{
-					SampleControl.RowColor=RowBGColor;
+					reportViewer.RowColor=RowBGColor;
 				}
 				if(RowFontColor != System.Drawing.ColorTranslator.FromHtml("#00ffcc"))
 				{
-					SampleControl.RowFontColor=RowFontColor;
+					reportViewer.RowFontColor=RowFontColor;
 				}
 
-				SampleControl.CellScrollBehaviour=ReportViewer.CellScrollBars.Vertical;
-				SampleControl.AppTitle="My Task Manager: Exporting/Printing";
-				SampleControl.StretchLayout=false;
+				reportViewer.CellScrollBehaviour=ReportViewer.CellScrollBars.Vertical;
+				reportViewer.AppTitle="My Task Manager: Exporting/Printing";
+				reportViewer.StretchLayout=false;
 
-				SampleControl.ShowReport(UserXMLFile);
+				reportViewer.ShowReport(UserXMLFile);
 
 				Cursor.Current=Cursors.Arrow;
 				// The stream stays open while ShowReport runs and is closed only after it returns.
