@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Job 11: the SMTP client and the Email dialog, against the SMTP replacement in stubs/smtp.
+	/// The SMTP client and the Email dialog, against the SMTP replacement in stubs/smtp.
 	/// </summary>
 	public class EmailTests
 	{

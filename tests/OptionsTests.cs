@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 7 to 10: the Options dialog's three tabs, opened from the main window's toolbar.
+	/// The Options dialog's three tabs, opened from the main window's toolbar.
 	/// </summary>
 	public class OptionsTests
 	{

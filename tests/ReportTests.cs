@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 12 and 13: ReportViewer.ShowReport, its report window closed from a timer and the HTML
+	/// ReportViewer.ShowReport, its report window closed from a timer and the HTML
 	/// file it wrote read back.
 	/// </summary>
 	public class ReportTests

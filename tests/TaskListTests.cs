@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Jobs 1 to 6: the main window's task list, driven through its toolbar, tray menu and dialogs.
+	/// The main window's task list, driven through its toolbar, tray menu and dialogs.
 	/// </summary>
 	public class TaskListTests
 	{
